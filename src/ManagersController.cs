@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class ManagersController : MonoBehaviour {
+
+	public GameObject tapjoyControllerPrefab;
+
+	public GameObject openIABPrefab;
+
+	public GameObject gamingCenterManager;
+
+	void Awake()
+	{
+		if (TapjoyController.Instance == null)
+		{
+			Instantiate(tapjoyControllerPrefab);
+		}
+
+		if (OpenIABEventManager.Instance == null)
+		{
+			Instantiate(openIABPrefab);
+		}
+
+		if (GamingCenterManager.Instance == null)
+		{
+			Instantiate(gamingCenterManager);
+		}
+	}
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
