@@ -206,6 +206,7 @@ public class GameManager {
 				currentBoxAmount ++;
 			}else{
 				NotificationManager.Instance.showNotification("You win "+ product.prizeValue + " "+ product.prizeType, Resources.Load<Sprite>("coinTexture"));
+				TotalMoney += product.prizeValue;
 				lastDalyBonusWin++;
 			}
 			

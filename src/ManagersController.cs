@@ -10,6 +10,10 @@ public class ManagersController : MonoBehaviour {
 
 	void Awake()
 	{
+		GameManager.Instance.initilaize();
+		InventoryManager.Instance.initilaize();
+		StatisticsManager.Instance.initilaizeItems();
+
 		if (TapjoyController.Instance == null)
 		{
 			Instantiate(tapjoyControllerPrefab);

@@ -12,7 +12,7 @@ public class MissleCollider : MonoBehaviour {
 		if (missileCollider.name.Contains("missile"))
 		{
 			Destroy(missileCollider.gameObject);
-			if (missileCollider.name.Contains("missile_5"))
+			if (missileCollider.name.Contains("missile_ticket"))
 			{
 				CargoSpawner.Instance.removeNearestCargo(this.gameObject);
 				InfinityObjectManager.Instance.removeNearestBillboards(this.gameObject);

@@ -43,7 +43,8 @@ public class SwipeDetector : MonoBehaviour {
 
 		if (slotToChange != string.Empty)
 		{
-			TaxiController.Instance.changeSlot(slotToChange);
+			if (TaxiController.Instance.changeSlot(slotToChange) && GameManager.Instance.tutorialState && TutotialControler.Instance != null)
+				TutotialControler.Instance.swiped(slotToChange);
 		}
 		slotToChange = string.Empty;
 	}

@@ -13,6 +13,8 @@ public class TutotialControler : MonoBehaviour {
 
     Quaternion[] rotationSteps;
 
+    string[] swipeSteps = { "top", "bottom", "right", "left" };
+
     public static TutotialControler Instance;
 
     void Awake() {
@@ -53,6 +55,15 @@ public class TutotialControler : MonoBehaviour {
         } else {
             GameManager.Instance.tutorialState = false;
             doubleTapText.gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Steps 0 to 3 advance on the swipe the hand shows: up, down, right, left.
+    /// </summary>
+    public void swiped(string direction) {
+        if (currentStep >= 0 && currentStep < 4 && direction == swipeSteps[currentStep]) {
+            nextStep();
         }
     }
 

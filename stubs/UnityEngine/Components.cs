@@ -74,6 +74,23 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		internal static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		/// <summary>The project's layer collision matrix: no trigger messages between these layers.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore)
+			{
+				ignoredLayers.Add((layer1, layer2));
+				ignoredLayers.Add((layer2, layer1));
+			}
+			else
+			{
+				ignoredLayers.Remove((layer1, layer2));
+				ignoredLayers.Remove((layer2, layer1));
+			}
+		}
+
 		/// <summary>The nearest enabled box on the ray within maxDistance; a box holding the origin is not hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{

@@ -112,7 +112,14 @@ namespace UnityEngine
 			return lines;
 		}
 
-		public static void Quit() { Broadcast("OnApplicationQuit", null, false); }
+		/// <summary>OnApplicationQuit, then every object is destroyed.</summary>
+		public static void Quit()
+		{
+			Broadcast("OnApplicationQuit", null, false);
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null) Destroy(go);
+			FlushDestroys();
+		}
 
 		public static IEnumerable<T> Live<T>() where T : Component
 		{
@@ -476,7 +483,7 @@ namespace UnityEngine
 				if (bodyA == null) continue;
 				foreach (Collider b in colliders)
 				{
-					if (a == b || b.attachedRigidbody == bodyA) continue;
+					if (a == b || b.attachedRigidbody == bodyA || Physics.ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
 					if (b.attachedRigidbody != null && b.instanceId < a.instanceId) continue;
 					if (a.bounds.Intersects(b.bounds)) now.Add(a.instanceId < b.instanceId ? (a, b) : (b, a));
 				}

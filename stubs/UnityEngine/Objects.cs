@@ -83,6 +83,8 @@ namespace UnityEngine
 			return go;
 		}
 
+		public GameObject gameObject { get { return this; } }
+
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy
@@ -122,6 +124,14 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in components)
+				if (c is T && !c.destroyed) found.Add((T)(object)c);
+			return found.ToArray();
+		}
+
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();
@@ -152,6 +162,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 	}
 

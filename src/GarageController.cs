@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GarageController : MonoBehaviour {
+
+	public delegate void FrameClickHandler(IStoreItemRenderer item);
+}

@@ -1,0 +1,6 @@
+public class MagicBoxObject : GoodObject {
+
+	protected override void collect() {
+		GameManager.Instance.currentBoxAmount ++;
+	}
+}

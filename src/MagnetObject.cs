@@ -1,0 +1,2 @@
+public class MagnetObject : GoodObject {
+}

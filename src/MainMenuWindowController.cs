@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// The main menu: high score, coins, lives, the level's missions and "Play".
+/// </summary>
+public class MainMenuWindowController : MonoBehaviour, IGuiWindow {
+
+	private bool opened = false;
+
+	public string Param {
+		set { }
+	}
+
+	public void open() {
+		opened = true;
+	}
+
+	public void close() {
+		opened = false;
+	}
+
+	void OnGUI() {
+		if (!opened) return;
+
+		LocaleManager locale = LocaleManager.Instance;
+		GUI.Label(new Rect(40, 20, 600, 60), locale.getTranslate("high_score") + ": " + GameManager.Instance.highScore, FontHelper.Instance.Style);
+		GUI.Label(new Rect(40, 80, 600, 60), locale.getTranslate("coins") + ": " + GameManager.Instance.TotalMoney, FontHelper.Instance.Style);
+		GUI.Label(new Rect(40, 140, 600, 60), locale.getTranslate("lives") + ": " + GameManager.Instance.Lives, FontHelper.Instance.Style);
+		GUI.Label(new Rect(40, 200, 600, 60), locale.getTranslate("level") + ": " + GameManager.Instance.ScoreCoefficient, FontHelper.Instance.Style);
+
+		for (int i = 0; i < 3; i++) {
+			StatItem mission = StatisticsManager.Instance.getItemInCurrentLevel(i);
+			if (mission != null) {
+				GUI.Label(new Rect(40, 260 + i * 60, 1000, 60), mission.GetTranslate(locale.currentLanguage) + ": " + (int)mission.Value + "/" + mission.goalValue, FontHelper.Instance.Style);
+			}
+		}
+
+		if (GUI.Button(new Rect(540, 500, 200, 80), locale.getTranslate("play"), FontHelper.Instance.Style)) {
+			close();
+			GameManager.Instance.IsMenuState = false;
+			GameManager.Instance.IsLockGamingHeader = false;
+			if (GameManager.Instance.tutorialState && TutotialControler.Instance != null) {
+				TutotialControler.Instance.nextStep();
+			}
+		}
+	}
+}

@@ -1,0 +1,2 @@
+public class NitroObject : GoodObject {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StoreItemRenderer : MonoBehaviour {
+
+	public delegate void StoreItemUpdated(StoreItem item);
+}
