@@ -93,13 +93,15 @@ namespace UnityEngine
 			Step();
 		}
 
-		/// <summary>Presses an on-screen button for one frame; false when no button took it.</summary>
+		/// <summary>Presses an on-screen button for one frame, then runs one more so that what it opened
+		/// is on screen; false when no button took it.</summary>
 		public static bool Click(string label)
 		{
 			pressed = label;
 			Step();
 			bool taken = pressed == null;
 			pressed = null;
+			Step();
 			return taken;
 		}
 
@@ -112,13 +114,19 @@ namespace UnityEngine
 			return lines;
 		}
 
-		/// <summary>OnApplicationQuit, then every object is destroyed.</summary>
+		/// <summary>OnApplicationQuit, then every object is destroyed and nothing pending is left.</summary>
 		public static void Quit()
 		{
 			Broadcast("OnApplicationQuit", null, false);
 			foreach (GameObject go in objects.ToArray())
 				if (go.transform.parent == null) Destroy(go);
 			FlushDestroys();
+			later.Clear();
+			routines.Clear();
+			touchQueue.Clear();
+			overlaps.Clear();
+			lastScreen.Clear();
+			pendingLevel = null;
 		}
 
 		public static IEnumerable<T> Live<T>() where T : Component
