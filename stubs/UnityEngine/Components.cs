@@ -43,7 +43,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public bool useGravity;
 		public float mass = 1;
 		[NonSerialized] internal bool sleeping;
 
@@ -60,16 +59,12 @@ namespace UnityEngine
 		}
 
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
-
-		public bool IsSleeping() { return sleeping; }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -109,7 +104,6 @@ namespace UnityEngine
 				best = near;
 				hitInfo.collider = c;
 				hitInfo.distance = near;
-				hitInfo.point = origin + direction * near;
 			}
 			return hitInfo.collider != null;
 		}
@@ -144,7 +138,6 @@ namespace UnityEngine
 	public class Material
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 

@@ -51,18 +51,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PrimitiveType { Cube }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, prefab, kept;
 		public int layer;
-		public string tag = "Untagged";
 
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("GameObject") { }
 
 		public GameObject(string name, params Type[] types)
 		{
@@ -73,14 +68,6 @@ namespace UnityEngine
 			Engine.Created(this);
 			foreach (Type type in types)
 				if (!typeof(Transform).IsAssignableFrom(type)) AddComponent(type);
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -108,13 +95,6 @@ namespace UnityEngine
 			components.Add(component);
 			Engine.Added(component);
 			return component;
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
 		}
 
 		public T GetComponent<T>()
@@ -161,7 +141,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 	}
@@ -215,10 +194,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{

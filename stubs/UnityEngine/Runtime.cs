@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return 0.02f; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float timeSinceLevelLoad { get { return (Engine.frame - Engine.levelFrame) * 0.02f; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public Vector2 position;
 		public TouchPhase phase;
 		public int tapCount;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -50,7 +48,7 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer }
+	public enum RuntimePlatform { Android }
 
 	public static class Application
 	{
@@ -88,7 +86,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes { get; internal set; }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 	}
 
 	public class Texture : Object
@@ -97,7 +94,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { RGB24, RGBA32 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture2D : Texture
 	{
@@ -109,11 +106,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 	}
 
@@ -146,7 +142,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, MiddleCenter }
+	public enum TextAnchor { UpperLeft }
 
 	public class GUIStyleState
 	{
@@ -163,9 +159,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { Engine.screen.Add(text); }
-
-		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Engine.screen.Add(text); }
 
 		/// <summary>True once when the host pressed this label.</summary>
 		public static bool Button(Rect position, string text)
