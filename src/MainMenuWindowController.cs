@@ -3,21 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The main menu: high score, coins, lives, the level's missions and "Play".
 /// </summary>
-public class MainMenuWindowController : MonoBehaviour, IGuiWindow {
-
-	private bool opened = false;
-
-	public string Param {
-		set { }
-	}
-
-	public void open() {
-		opened = true;
-	}
-
-	public void close() {
-		opened = false;
-	}
+public class MainMenuWindowController : GuiWindow {
 
 	void OnGUI() {
 		if (!opened) return;

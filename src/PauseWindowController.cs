@@ -1,20 +1,6 @@
 using UnityEngine;
 
-public class PauseWindowController : MonoBehaviour, IGuiWindow {
-
-	private bool opened = false;
-
-	public string Param {
-		set { }
-	}
-
-	public void open() {
-		opened = true;
-	}
-
-	public void close() {
-		opened = false;
-	}
+public class PauseWindowController : GuiWindow {
 
 	void OnGUI() {
 		if (!opened) return;

@@ -3,21 +3,12 @@ using UnityEngine;
 /// <summary>
 /// After a crash: save the run with lives, or give up. Param is "building" or "nonBuilding".
 /// </summary>
-public class SOSWindowController : MonoBehaviour, IGuiWindow {
+public class SOSWindowController : GuiWindow {
 
-	private bool opened = false;
 	private string param;
 
-	public string Param {
+	public override string Param {
 		set { param = value; }
-	}
-
-	public void open() {
-		opened = true;
-	}
-
-	public void close() {
-		opened = false;
 	}
 
 	void OnGUI() {

@@ -103,6 +103,12 @@ public class RunTests : GameTest
 		Assert.True(WaitFor("You crashed into a cargo!"));
 		Assert.True(GameManager.Instance.isPreLoseGame);
 		Assert.Contains("1 Lives", Engine.Screen());
+		GameManager.Instance.Lives = 0;
+		Assert.True(Engine.Click("Save me"));
+		Assert.True(OnScreen("Not enough lives"));
+		Assert.True(OnScreen("[Save me]"));
+
+		GameManager.Instance.Lives = 5;
 		Assert.True(Engine.Click("Save me"));
 
 		Assert.Equal(4, GameManager.Instance.Lives);
@@ -213,5 +219,22 @@ public class RunTests : GameTest
 
 		Assert.False(GameManager.Instance.tutorialState);
 		Assert.False(OnScreen("Go now!"));
+	}
+}
+
+public class StartTests : GameTest
+{
+	[Fact]
+	public void SplashGivesWayToTheMainMenu()
+	{
+		GameScene.Register();
+		Engine.LoadScene(GameScene.Name);
+		Engine.Step();
+
+		Assert.True(OnScreen("Loading..."));
+		Assert.False(OnScreen("[Play]"));
+		Assert.True(WaitFor("[Play]"));
+		Assert.False(OnScreen("Loading..."));
+		Assert.True(GameManager.Instance.IsMenuState);
 	}
 }
