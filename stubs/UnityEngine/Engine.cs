@@ -129,7 +129,7 @@ namespace UnityEngine
 			pendingLevel = null;
 		}
 
-		public static IEnumerable<T> Live<T>() where T : Component
+		internal static IEnumerable<T> Live<T>() where T : Component
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.activeInHierarchy)
