@@ -112,9 +112,7 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { centerValue = center; extentsValue = size / 2; }
 
-		public Vector3 center { get { return centerValue; } set { centerValue = value; } }
-		public Vector3 size { get { return extentsValue * 2; } set { extentsValue = value / 2; } }
-		public Vector3 extents { get { return extentsValue; } }
+		public Vector3 size { get { return extentsValue * 2; } }
 		public Vector3 min { get { return centerValue - extentsValue; } }
 		public Vector3 max { get { return centerValue + extentsValue; } }
 
