@@ -90,7 +90,7 @@ public static class GameScene
 
 		new GameObject("NotificationManager", typeof(NotificationManager));
 		new GameObject("WindowManager", typeof(WindowManager), typeof(MainMenuWindowController), typeof(PauseWindowController),
-			typeof(SOSWindowController), typeof(GamingHeaderController));
+			typeof(SOSWindowController), typeof(GarageController), typeof(GamingHeaderController));
 
 		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraScript));
 		camera.transform.position = new Vector3(0, 3, -8);
@@ -153,7 +153,10 @@ public static class GameScene
 		new GameObject("InAppController", typeof(InAppController));
 
 		GameObject ads = new GameObject("UnityAdsController");
-		ads.AddComponent<UnityAdsController>().button = Child(ads, "showAdsButton", Vector3.zero, false);
+		UnityAdsController adsController = ads.AddComponent<UnityAdsController>();
+		adsController.button = Child(ads, "showAdsButton", Vector3.zero, false, typeof(Button));
+		adsController.button.GetComponent<Button>().onClick.AddListener(adsController.handler_showAds);
+		Child(adsController.button, "label", Vector3.zero, true, typeof(Text)).GetComponent<Text>().text = "Watch ad";
 
 		GameObject inMobi = new GameObject("InMobiController");
 		InMobiController inMobiController = inMobi.AddComponent<InMobiController>();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main menu: high score, coins, lives, the level's missions and "Play".
+/// The main menu: high score, coins, lives, the level's missions, "Play", the garage,
+/// the leaderboard, free coins and the sound.
 /// </summary>
 public class MainMenuWindowController : GuiWindow {
 
@@ -27,6 +28,22 @@ public class MainMenuWindowController : GuiWindow {
 			GameManager.Instance.IsLockGamingHeader = false;
 			if (GameManager.Instance.tutorialState && TutotialControler.Instance != null) {
 				TutotialControler.Instance.nextStep();
+			}
+		}
+		if (GUI.Button(new Rect(1000, 20, 240, 80), locale.getTranslate("garage"), FontHelper.Instance.Style)) {
+			WindowManager.Instance.openWindow("GarageController");
+		}
+		if (GUI.Button(new Rect(1000, 220, 240, 80), locale.getTranslate("leaderboard"), FontHelper.Instance.Style)) {
+			GamingCenterManager.Instance.showBoard();
+		}
+		if (GUI.Button(new Rect(1000, 320, 240, 80), locale.getTranslate("free_coins"), FontHelper.Instance.Style)) {
+			TapjoyController.Instance.showOffers();
+		}
+		if (GUI.Button(new Rect(1000, 420, 240, 80), locale.getTranslate(GameManager.Instance.isMute ? "sound_on" : "sound_off"), FontHelper.Instance.Style)) {
+			if (GameManager.Instance.isMute) {
+				AudioController.Instance.UnMute();
+			} else {
+				AudioController.Instance.Mute();
 			}
 		}
 	}

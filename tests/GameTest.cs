@@ -56,6 +56,17 @@ public abstract class GameTest : IDisposable
 		return Path.Combine(Application.persistentDataPath, name);
 	}
 
+	/// <summary>What the game logged to standard error while action ran.</summary>
+	protected static string Logged(Action action)
+	{
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try { action(); }
+		finally { Console.SetError(error); }
+		return log.ToString();
+	}
+
 	protected static bool OnScreen(string text)
 	{
 		return Engine.Screen().Contains(text);

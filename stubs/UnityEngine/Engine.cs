@@ -105,12 +105,16 @@ namespace UnityEngine
 			return taken;
 		}
 
-		/// <summary>What the last frame showed: labels, [buttons], &lt;textures&gt; and active UI texts.</summary>
+		/// <summary>What the last frame showed: labels, [buttons], &lt;textures&gt;, active UI texts
+		/// ([texts] of UI buttons) and (playing sounds).</summary>
 		public static List<string> Screen()
 		{
 			List<string> lines = new List<string>(lastScreen);
 			foreach (UI.Text text in Live<UI.Text>())
-				if (text.IsActive() && !string.IsNullOrEmpty(text.text)) lines.Add(text.text);
+				if (text.IsActive() && !string.IsNullOrEmpty(text.text))
+					lines.Add(ButtonOf(text) ? "[" + text.text + "]" : text.text);
+			foreach (AudioSource source in Live<AudioSource>())
+				if (source.isPlaying) lines.Add("(playing " + source.name + ")");
 			return lines;
 		}
 
@@ -127,6 +131,11 @@ namespace UnityEngine
 			overlaps.Clear();
 			lastScreen.Clear();
 			pendingLevel = null;
+		}
+
+		static UI.Button ButtonOf(UI.Text label)
+		{
+			return label.transform.parent ? label.transform.parent.GetComponent<UI.Button>() : null;
 		}
 
 		internal static IEnumerable<T> Live<T>() where T : Component
@@ -158,6 +167,12 @@ namespace UnityEngine
 					body.transform.position += body.velocity * Time.fixedDeltaTime;
 			Triggers();
 			Broadcast("Update", null, true);
+			foreach (UI.Text label in Live<UI.Text>())
+				if (pressed != null && label.text == pressed && ButtonOf(label))
+				{
+					pressed = null;
+					Guard(ButtonOf(label).onClick.Invoke);
+				}
 			List<Action> due = later;
 			later = new List<Action>();
 			foreach (Action action in due) Guard(action);
