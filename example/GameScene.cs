@@ -65,9 +65,10 @@ public static class GameScene
 		Missile("missile_syringe");
 		Missile("missile_ticket");
 
-		// The project's physics settings: the taxi and the police never touch a missile.
+		// The project's physics settings: the taxi, the police and the goods never touch a missile.
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Taxi"), LayerMask.NameToLayer("Missiles"));
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Police"), LayerMask.NameToLayer("Missiles"));
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Goods"), LayerMask.NameToLayer("Missiles"));
 
 		Engine.RegisterScene(Name, Build);
 	}
@@ -121,6 +122,7 @@ public static class GameScene
 
 		GameObject taxi = new GameObject("Taxi", typeof(TaxiController), typeof(ShipCollider), typeof(SwipeDetector), typeof(ShootForward));
 		taxi.layer = LayerMask.NameToLayer("Taxi");
+		taxi.transform.position = new Vector3(0, 2, 0);
 		taxi.AddComponent<BoxCollider>().size = new Vector3(1, 1, 4);
 		taxi.AddComponent<Rigidbody>().isKinematic = true;
 		taxi.GetComponent<TaxiController>().taxis = new[] { taxiModel };
@@ -136,7 +138,7 @@ public static class GameScene
 
 		GameObject police = new GameObject("police", typeof(PoliceController));
 		police.layer = LayerMask.NameToLayer("Police");
-		police.transform.position = new Vector3(0, 0, -20);
+		police.transform.position = new Vector3(0, 2, -20);
 		police.AddComponent<BoxCollider>().size = new Vector3(1, 1, 2);
 		police.AddComponent<Rigidbody>().isKinematic = true;
 		GameObject policeModel = Child(police, "model", Vector3.zero, true, typeof(MeshRenderer), typeof(AnimatePolice));
@@ -161,7 +163,7 @@ public static class GameScene
 		GameObject inMobi = new GameObject("InMobiController");
 		InMobiController inMobiController = inMobi.AddComponent<InMobiController>();
 		inMobiController.logPanel = Child(inMobi, "logPanel", Vector3.zero, false);
-		inMobiController.debugText = Child(inMobiController.logPanel, "debugText", Vector3.zero, false, typeof(Text)).GetComponent<Text>();
+		inMobiController.debugText = Child(inMobiController.logPanel, "debugText", Vector3.zero, true, typeof(Text)).GetComponent<Text>();
 	}
 
 	static GameObject Child(GameObject parent, string name, Vector3 localPosition, bool active = true, params Type[] types)
@@ -215,7 +217,7 @@ public static class GameScene
 			go.AddComponent<MoveBackward>();
 			Box(go, "body", new Vector3(0, -4, 0), new Vector3(7, 2, 4), false).AddComponent<DestroyOnInvisible>();
 			for (int i = 0; i < 9; i++)
-				if (blocked[i]) Box(go, "block" + i, new Vector3((i % 3 - 1) * 2, (1 - i / 3) * 2, 0), new Vector3(1.8f, 1.8f, 4), true);
+				if (blocked[i]) Box(go, "block" + i, new Vector3((i % 3 - 1) * 2, (2 - i / 3) * 2, 0), new Vector3(1.8f, 1.8f, 4), true);
 			GameObject place = Child(go, "billboards", new Vector3(-5, 1, 0));
 			RandomBillboardPlace billboards = place.AddComponent<RandomBillboardPlace>();
 			billboards.building = go;

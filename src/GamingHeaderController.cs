@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The header of a run: score, distance, coins, lives and "Pause". Lives are refreshed on
+/// The header of a run: score, distance, coins, lives and, while the run is playing, "Pause". Lives are refreshed on
 /// GlobalEventManager.updateHeader.
 /// </summary>
 public class GamingHeaderController : MonoBehaviour {
@@ -30,7 +30,7 @@ public class GamingHeaderController : MonoBehaviour {
 		GUI.Label(new Rect(620, 10, 300, 60), locale.getTranslate("coins") + ": " + GameManager.Instance.CurrentMoney, FontHelper.Instance.Style);
 		GUI.Label(new Rect(920, 10, 200, 60), locale.getTranslate("lives") + ": " + lives, FontHelper.Instance.Style);
 
-		if (!GameManager.Instance.IsLockGamingHeader && GUI.Button(new Rect(1140, 10, 120, 60), locale.getTranslate("pause"), FontHelper.Instance.Style)) {
+		if (!GameManager.Instance.IsLockGamingHeader && GameManager.Instance.IsPlaying && GUI.Button(new Rect(1140, 10, 120, 60), locale.getTranslate("pause"), FontHelper.Instance.Style)) {
 			GameManager.Instance.prePauseGame();
 		}
 	}

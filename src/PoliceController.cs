@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The police car: called, it comes up behind the taxi with its siren and follows the taxi's rail,
-/// and leaves leaveAfter seconds after the last call.
+/// The police car: called, it comes up behind the taxi with its siren until it touches the taxi,
+/// follows the taxi's rail, and leaves leaveAfter seconds after the last call.
 /// </summary>
 public class PoliceController : MovementScript {
 
@@ -11,7 +11,7 @@ public class PoliceController : MovementScript {
 	public GameObject model;
 
 	public float leaveAfter = 10f;
-	public float approach = 16f;
+	public float approach = 19f;
 	public float approachSpeed = 8f;
 
 	private bool policeEnabled = false;

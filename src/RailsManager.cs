@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The nine rails in PassabilityMatrix order: index = row * 3 + column, rows top, middle, bottom,
-/// columns left, centre, right.
+/// columns left, centre, right. The bottom row lies at y 0, the top row two heights above it.
 /// </summary>
 public class RailsManager : MonoBehaviour {
 
@@ -18,7 +18,7 @@ public class RailsManager : MonoBehaviour {
 
 	private Vector3 railPosition(int lineId)
 	{
-		return new Vector3((lineId % 3 - 1) * railsWidth, (1 - lineId / 3) * railsHeight, 0);
+		return new Vector3((lineId % 3 - 1) * railsWidth, (2 - lineId / 3) * railsHeight, 0);
 	}
 
 	public Vector3 getCargoPosition(Vector3 shift, int lineId)

@@ -95,6 +95,24 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void CalledPoliceReachesTheTaxiAndPushesIt()
+	{
+		Play();
+		Engine.Step();
+		PlaceCargo(3, Taxi.transform.position.z + 2.5f);
+		Engine.Swipe("left");
+		Engine.Wait(0.3f);
+		int line = Taxi.currentLine;
+
+		for (int i = 0; i < 150 && Taxi.currentLine == line; i++) Engine.Step();
+
+		Assert.NotEqual(line, Taxi.currentLine);
+		Assert.True(PoliceController.Instance.PoliceEnabled);
+		Assert.True(AudioController.Instance.collideSound.isPlaying);
+		Assert.False(GameManager.Instance.isPreLoseGame);
+	}
+
+	[Fact]
 	public void CrashOpensTheSOSWindowAndLivesSaveTheRun()
 	{
 		Play();
@@ -103,6 +121,7 @@ public class RunTests : GameTest
 		Assert.True(WaitFor("You crashed into a cargo!"));
 		Assert.True(GameManager.Instance.isPreLoseGame);
 		Assert.Contains("1 Lives", Engine.Screen());
+		Assert.False(OnScreen("[Pause]"));
 		GameManager.Instance.Lives = 0;
 		Assert.True(Engine.Click("Save me"));
 		Assert.True(OnScreen("Not enough lives"));
@@ -117,6 +136,7 @@ public class RunTests : GameTest
 		Engine.Wait(0.2f);
 		Assert.True(GameManager.Instance.distance > distance);
 		Assert.False(OnScreen("[Save me]"));
+		Assert.True(OnScreen("[Pause]"));
 	}
 
 	[Fact]

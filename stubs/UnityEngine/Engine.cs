@@ -112,7 +112,7 @@ namespace UnityEngine
 			List<string> lines = new List<string>(lastScreen);
 			foreach (UI.Text text in Live<UI.Text>())
 				if (text.IsActive() && !string.IsNullOrEmpty(text.text))
-					lines.Add(ButtonOf(text) ? "[" + text.text + "]" : text.text);
+					lines.Add(ButtonOf(text) ? "[" + text.text + "]" : text.text.Trim());
 			foreach (AudioSource source in Live<AudioSource>())
 				if (source.isPlaying) lines.Add("(playing " + source.name + ")");
 			return lines;
