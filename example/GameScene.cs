@@ -91,7 +91,7 @@ public static class GameScene
 
 		new GameObject("NotificationManager", typeof(NotificationManager));
 		new GameObject("WindowManager", typeof(WindowManager), typeof(MainMenuWindowController), typeof(PauseWindowController),
-			typeof(SOSWindowController), typeof(GarageController), typeof(GamingHeaderController));
+			typeof(SOSWindowController), typeof(GarageController), typeof(StoreWindowController), typeof(GamingHeaderController));
 
 		GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraScript));
 		camera.transform.position = new Vector3(0, 3, -8);

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main menu: high score, coins, lives, the level's missions, "Play", the garage,
-/// the leaderboard, free coins and the sound.
+/// The main menu: high score, coins, lives, the level's missions, "Play", the garage, the
+/// store, the leaderboard, free coins and the sound.
 /// </summary>
 public class MainMenuWindowController : GuiWindow {
 
@@ -32,6 +32,9 @@ public class MainMenuWindowController : GuiWindow {
 		}
 		if (GUI.Button(new Rect(1000, 20, 240, 80), locale.getTranslate("garage"), FontHelper.Instance.Style)) {
 			WindowManager.Instance.openWindow("GarageController");
+		}
+		if (GUI.Button(new Rect(1000, 120, 240, 80), locale.getTranslate("store"), FontHelper.Instance.Style)) {
+			WindowManager.Instance.openWindow("StoreWindowController");
 		}
 		if (GUI.Button(new Rect(1000, 220, 240, 80), locale.getTranslate("leaderboard"), FontHelper.Instance.Style)) {
 			GamingCenterManager.Instance.showBoard();

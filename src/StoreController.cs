@@ -59,6 +59,11 @@ public class StoreController : IStoreController {
 		return item;
 	}
 
+	public List<StoreItem> getStoreItems()
+	{
+		return new List<StoreItem>(storeItems.Values);
+	}
+
 	public void updateItemList()
 	{
 		foreach (var item in storeItems.Values)

@@ -26,10 +26,17 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void NothingIsCreditedWithoutAPurchase()
+	public void StoreBuyButtonIsAnsweredUnpaidAndCreditsNothing()
 	{
-		Engine.Wait(1);
+		Assert.True(Engine.Click("Store"));
 
+		string log = Logged(() =>
+		{
+			Assert.True(Engine.Click("Buy 100000 coins and 100 lives"));
+			Engine.Wait(1);
+		});
+
+		Assert.Contains("OnPurchaseFailedEvent", log);
 		Assert.Equal(0, GameManager.Instance.TotalMoney);
 		Assert.Equal(5, GameManager.Instance.Lives);
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the OpenIAB billing plugin (namespace OnePF, OpenIABEventManager). It answers unpaid:
-// billing is supported, the inventory holds no purchase, and a purchase is reported only when a
-// test calls ReportPurchase. Each answer comes on a later frame, as the plugin's do.
+// billing is supported, the inventory holds no purchase, a purchase the player starts fails, and a
+// purchase is reported only when a test calls ReportPurchase. Each answer comes on a later frame, as the plugin's do.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,6 +50,16 @@ namespace OnePF
 		{
 			Inventory inventory = new Inventory();
 			OpenIABEventManager.Raise(() => OpenIABEventManager.queryInventorySucceededEvent, inventory);
+		}
+
+		/// <summary>Never paid: answered through purchaseFailedEvent.</summary>
+		public static void purchaseProduct(string sku)
+		{
+			Engine.Later(() =>
+			{
+				if (OpenIABEventManager.purchaseFailedEvent != null)
+					OpenIABEventManager.purchaseFailedEvent(1, "no payment for " + sku);
+			});
 		}
 
 		public static void consumeProduct(Purchase purchase)
