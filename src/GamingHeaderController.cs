@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The header of a run: score, distance, coins, lives and, while the run is playing, "Pause". Lives are refreshed on
-/// GlobalEventManager.updateHeader.
+/// The header of a run: score, distance, coins, lives and, while the run is playing, "Pause".
+/// Lives are refreshed on GlobalEventManager.updateHeader.
 /// </summary>
 public class GamingHeaderController : MonoBehaviour {
 

@@ -1,6 +1,7 @@
 // Stand-in for the OpenIAB billing plugin (namespace OnePF, OpenIABEventManager). It answers unpaid:
 // billing is supported, the inventory holds no purchase, a purchase the player starts fails, and a
-// purchase is reported only when a test calls ReportPurchase. Each answer comes on a later frame, as the plugin's do.
+// purchase is reported only when a test calls ReportPurchase. Each answer comes on a later frame,
+// as the plugin's do.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
