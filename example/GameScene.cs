@@ -65,10 +65,11 @@ public static class GameScene
 		Missile("missile_syringe");
 		Missile("missile_ticket");
 
-		// The project's physics settings: the taxi, the police and the goods never touch a missile.
+		// The project's physics settings: the taxi, the police, the goods and other missiles never touch a missile.
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Taxi"), LayerMask.NameToLayer("Missiles"));
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Police"), LayerMask.NameToLayer("Missiles"));
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Goods"), LayerMask.NameToLayer("Missiles"));
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Missiles"), LayerMask.NameToLayer("Missiles"));
 
 		Engine.RegisterScene(Name, Build);
 	}

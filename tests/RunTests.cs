@@ -187,6 +187,33 @@ public class RunTests : GameTest
 		Assert.Equal(9, InventoryManager.Instance.getItem("missile_ticket").amountInInventory);
 	}
 
+	/// <summary>Counts the missiles' blasts: a detonator is enabled once its missile hits.</summary>
+	class Blast : MonoBehaviour
+	{
+		public static int count;
+
+		void OnEnable() { count++; }
+	}
+
+	[Fact]
+	public void MissilesFiredInARowBothExplodeOnTheBuildingAhead()
+	{
+		Resources.Load<GameObject>("missile_syringe").GetComponent<MissleScript>().detonator.AddComponent<Blast>();
+		Blast.count = 0;
+		Play();
+		InfinityObjectManager road = InfinityObjectManager.Instance;
+		GameObject building = Object.Instantiate(road.presetsArray[6]) as GameObject;
+		road.positionOnEath(building, 16, Vector3.zero);
+		building.transform.SetParent(road.buildings.transform);
+		Engine.DoubleTap();
+		Engine.Wait(0.3f);
+		Engine.DoubleTap();
+		Engine.Wait(0.5f);
+
+		Assert.Equal(2, Blast.count);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void BuildingCrashIsSavedPastTheBuilding()
 	{
