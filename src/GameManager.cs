@@ -190,7 +190,7 @@ public class GameManager {
 	}
 	
 	public void CollectDailyItem(){
-		if(dayOfDailyBonusWin.DayOfYear == DateTime.Now.DayOfYear)
+		if(dayOfDailyBonusWin.Date == DateTime.Now.Date)
 			return;
 		
 		DailyBonusItem product = DailyBonusInventory.getDailyBonus (lastDalyBonusWin + 1);
@@ -312,7 +312,7 @@ public class GameManager {
 	}
 	
 	public bool DailyBonusEnabled(){
-		if(dayOfDailyBonusWin.DayOfYear != DateTime.Now.DayOfYear)
+		if(dayOfDailyBonusWin.Date != DateTime.Now.Date)
 			return true;
 		else
 			return false;
@@ -394,15 +394,15 @@ public class GameManager {
 			
 			dayOfDailyBonusWin = data.dayOfDailyBonusWin;
 			
-			if(dayOfDailyBonusWin.DayOfYear == DateTime.Now.DayOfYear - 1 || dayOfDailyBonusWin.DayOfYear == DateTime.Now.DayOfYear){
+			if(dayOfDailyBonusWin.Date == DateTime.Now.Date.AddDays(-1) || dayOfDailyBonusWin.Date == DateTime.Now.Date){
 				lastDalyBonusWin = data.lastDalyBonusWin;
-			} else if(dayOfDailyBonusWin.DayOfYear != DateTime.Now.DayOfYear)
+			} else if(dayOfDailyBonusWin.Date != DateTime.Now.Date)
 				lastDalyBonusWin = -1;
 			
 			dailyBonusAmount = data.dailyBonusAmount;
 			lastDalyBonusMine = data.lastDalyBonusMine;
 			
-			if(lastDalyBonusMine.DayOfYear != DateTime.Now.DayOfYear){
+			if(lastDalyBonusMine.Date != DateTime.Now.Date){
 				dailyBonusAmount = 0;
 				lastDalyBonusMine = DateTime.Now;
 			}

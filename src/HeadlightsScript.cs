@@ -40,6 +40,8 @@ public class HeadlightsScript : MonoBehaviour {
 			if (t1 == line && (!enablePulse)) {
 				enablePulse =true;
 				StartCoroutine (Pulse());
+			} else if (t1 != line) {
+				enablePulse=false;
 			}
 
 		} else {

@@ -730,9 +730,9 @@ public class InfinityObjectManager : MonoBehaviour {
 
     private Single getHorizontalAngle(Single zPosition, Single oldValue)
     {
-        // The yaw also divides by radiusVertical, not radiusHorizontal, and mirrors the pitch with
-        // the sign flipped.
-        Single radAngle = Mathf.Acos(zPosition / radiusVertical);
+        // The yaw follows the horizontal arc as the pitch follows the vertical one, with the sign
+        // flipped.
+        Single radAngle = Mathf.Acos(zPosition / radiusHorizontal);
         Single angle = radAngle * 180 / 3.1415927f;
         angle = 90 - angle;
         angle *= (-1);

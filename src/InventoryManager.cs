@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 public class InventoryManager {
@@ -259,8 +260,13 @@ public class InventoryManager {
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 
-			FileStream file = File.Open(Application.persistentDataPath + "/inventory.dat", FileMode.Open);
-			InventoryData data = (InventoryData)bf.Deserialize(file);
+			using FileStream file = File.Open(Application.persistentDataPath + "/inventory.dat", FileMode.Open);
+			InventoryData data;
+			try {
+				data = (InventoryData)bf.Deserialize(file);
+			} catch (SerializationException) {
+				data = new InventoryData { inventory = new InventoryItem[0], carItems = new string[0] };
+			}
 
 			if (data.currentMissile != null)
 			{

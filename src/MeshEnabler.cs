@@ -17,7 +17,7 @@ public class MeshEnabler : MonoBehaviour {
 		MeshRenderer rend = gameObject.GetComponent<MeshRenderer>();
 		if (rend != null)
 		{
-			rend.enabled = true;
+			rend.enabled = false;
 		}
 	}
 }

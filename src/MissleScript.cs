@@ -61,7 +61,7 @@ public class MissleScript : MonoBehaviour {
             }
                 
         }
-        else
+        else if (!isColided)
         {
             // Without detonator parts, the whole parent object is removed.
             Destroy(transform.parent.gameObject);

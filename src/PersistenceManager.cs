@@ -33,12 +33,12 @@ public class PersistenceManager : MonoBehaviour {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		
-		FileStream file = File.Create(Application.persistentDataPath + "spacesheep.dat");
+		FileStream file = File.Open(Application.persistentDataPath + "spacesheep.dat", FileMode.Open);
 		
-		GameData data = new GameData();
-		data.money = GameManager.Instance.TotalMoney;
-		
-		bf.Serialize(file, data);
+		GameData data = (GameData)bf.Deserialize(file);
 		file.Close();
+		
+		GameManager.Instance.Lives = data.lives;
+		GameManager.Instance.TotalMoney = data.money;
 	}
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -64,8 +65,13 @@ public class StatisticsManager {
 		if (File.Exists(Application.persistentDataPath + "/spacestatistics.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/spacestatistics.dat", FileMode.Open);
-			StatData data = (StatData)bf.Deserialize(file);
+			using FileStream file = File.Open(Application.persistentDataPath + "/spacestatistics.dat", FileMode.Open);
+			StatData data;
+			try {
+				data = (StatData)bf.Deserialize(file);
+			} catch (SerializationException) {
+				data = new StatData { items = new StatItemSerializable[0] };
+			}
 			
 			foreach (var item in data.items)
 			{

@@ -28,6 +28,24 @@ public class GameDataTests : GameTest
 	}
 
 	[Fact]
+	public void PersistenceManagerLoadsTheLivesAndCoinsItSaved()
+	{
+		InitData();
+		PersistenceManager persistence = new GameObject("PersistenceManager").AddComponent<PersistenceManager>();
+		GameManager.Instance.Lives = 12;
+		GameManager.Instance.TotalMoney = 300;
+		persistence.save();
+		GameManager.Instance.Lives = 1;
+		GameManager.Instance.TotalMoney = 0;
+
+		try { persistence.load(); }
+		finally { File.Delete(Application.persistentDataPath + "spacesheep.dat"); }
+
+		Assert.Equal(12, GameManager.Instance.Lives);
+		Assert.Equal(300, GameManager.Instance.TotalMoney);
+	}
+
+	[Fact]
 	public void CorruptSaveIsIgnored()
 	{
 		File.WriteAllText(SaveFile("spacesheep.dat"), "not a saved game");

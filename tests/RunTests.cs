@@ -215,6 +215,16 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void DisabledMeshEnablerHidesTheBillboard()
+	{
+		MeshEnabler billboard = InfinityObjectManager.Instance.buildings.GetComponentsInChildren<MeshEnabler>()[0];
+		billboard.enabled = false;
+		Assert.False(billboard.renderer.enabled);
+		billboard.enabled = true;
+		Assert.True(billboard.renderer.enabled);
+	}
+
+	[Fact]
 	public void BuildingCrashIsSavedPastTheBuilding()
 	{
 		Play();
