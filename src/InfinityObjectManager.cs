@@ -720,7 +720,7 @@ public class InfinityObjectManager : MonoBehaviour {
         // Pitch is 90° minus acos(z/r), which is 0 at z = 0. At z = 75 with r = 150, acos gives
         // 60°, so the pitch is 30°.
         Single radAngle = Mathf.Acos(zPosition / radiusVertical);
-        Single angle = radAngle * 180 / 3.1415927f;
+        Single angle = radAngle * 180 / Mathf.PI;
 
         angle = 90 - angle;
 
@@ -733,7 +733,7 @@ public class InfinityObjectManager : MonoBehaviour {
         // The yaw follows the horizontal arc as the pitch follows the vertical one, with the sign
         // flipped.
         Single radAngle = Mathf.Acos(zPosition / radiusHorizontal);
-        Single angle = radAngle * 180 / 3.1415927f;
+        Single angle = radAngle * 180 / Mathf.PI;
         angle = 90 - angle;
         angle *= (-1);
 
