@@ -45,7 +45,7 @@ public class TutotialControler : MonoBehaviour {
 
         if (currentStep < 4) {
             ((RectTransform)transform).anchoredPosition = steps[currentStep];
-            ((RectTransform)transform).transform.rotation = rotationSteps[currentStep];
+            transform.rotation = rotationSteps[currentStep];
         } else if (currentStep == 4) {
             doubleTapText.gameObject.SetActive(true);
             handImage.SetActive(false);
