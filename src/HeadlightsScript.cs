@@ -35,12 +35,12 @@ public class HeadlightsScript : MonoBehaviour {
 	void Update () {
 
 		if (transform.position.z < 20f && transform.position.z > 0f) {
-			int t1 = TaxiController.Instance.currentLine;
+			int taxiLine = TaxiController.Instance.currentLine;
 			// Flashes only within z (0, 20) and when the taxi is in this vehicle's lane.
-			if (t1 == line && (!enablePulse)) {
+			if (taxiLine == line && (!enablePulse)) {
 				enablePulse =true;
 				StartCoroutine (Pulse());
-			} else if (t1 != line) {
+			} else if (taxiLine != line) {
 				enablePulse=false;
 			}
 
